@@ -153,6 +153,52 @@ public class LanderMainRR : MonoBehaviour
 	private int currentRing;
 	private int finalRing;
 	
+	public virtual void Start()
+	{
+		// As in LanderMain3: without theOracle the boot level is loaded first.
+		if (!GameObject.Find("theOracle"))
+		{
+			Application.LoadLevel(0);
+		}
+		hudBest = (UILabel) GameObject.Find("BestValue").GetComponent(typeof(UILabel));
+		camMainObject = GameObject.Find("Main Camera");
+		vrController = GameObject.Find("OVRCameraController");
+		bestHudObject = GameObject.Find("UI Root - Best");
+		bestFuelHudObject = GameObject.Find("UI Root - BestFuel");
+		oculusCursor = GameObject.Find("OculusCursor");
+		pauseMenuObject = GameObject.Find("Pasue Menu - wrap");
+		menuMain = GameObject.Find("Skin-MainMenu");
+		menuRestart = GameObject.Find("Skin-Restart Level");
+		musicPauseObject = GameObject.Find("skin-pause");
+		musicPlayObject = GameObject.Find("skin-play");
+		musicNextObject = GameObject.Find("skin-skip");
+		musicLabelObject = GameObject.Find("skin-music");
+		padTextYourTime = GameObject.Find("pad text - your time wrap");
+		padTextNewBestTime = GameObject.Find("pad text - new best time");
+		targetTransporting = GameObject.Find("targetTransporting");
+		padTextYourTime.SetActive(false);
+		padTextNewBestTime.SetActive(false);
+		targetTransporting.SetActive(false);
+		currentSave = "level-" + theOracle.currentLevelID;
+		if (theOracle.prefsOculusMode) OculusOn();
+		else OculusOff();
+		// With no saved record, 999 s stands in, so any real finish sets a new best.
+		if (PlayerPrefs.HasKey(currentSave + "-BestTime")) bestTime = PlayerPrefs.GetFloat(currentSave + "-BestTime");
+		else bestTime = 999f;
+		hudBest.text = bestTime.ToString("#");
+		Invoke("TurnOffBestHUD", 2);
+		oculusCursor.SetActive(false);
+		// The first ring is lit as IncrementRing lights the next one; the last index ends the race.
+		finalRing = rings.Length - 1;
+		((ParticleSystem) rings[currentRing].GetComponent(typeof(ParticleSystem))).Play();
+		rings[currentRing].transform.Find("RingInner").gameObject.renderer.material = materialIndicatorRed;
+	}
+	
+	public virtual void Update()
+	{
+		gameTimer += Time.deltaTime;
+	}
+	
 	public virtual void OculusOn()
 	{
 		vrController.active = true;
