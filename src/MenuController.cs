@@ -232,6 +232,8 @@ public class MenuController : MonoBehaviour
                     currentX = 37;
                     ActivateMenuObject(xObject[currentX]);
                     lastXTime = Time.time;
+                    // This press is done: index 37 is Next, which the checks below would turn.
+                    return;
                 }
                 if (activeMenuObject == xObject[2])
                 {
@@ -504,6 +506,7 @@ public class MenuController : MonoBehaviour
                     currentX = 37;
                     ActivateMenuObject(xObject[currentX]);
                     lastXTime = Time.time;
+                    return;
                 }
 
                 if (activeMenuObject == menuBack)
