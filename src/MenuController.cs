@@ -232,7 +232,7 @@ public class MenuController : MonoBehaviour
                     currentX = 37;
                     ActivateMenuObject(xObject[currentX]);
                     lastXTime = Time.time;
-                    // This press is done: index 37 is Next, which the checks below would turn.
+                    // This press is done: the checks below would act on the help control just lit.
                     return;
                 }
                 if (activeMenuObject == xObject[2])
