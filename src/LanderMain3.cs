@@ -955,10 +955,10 @@ public class LanderMain3 : MonoBehaviour
 		int detailHeight = terrainData.detailHeight;
 		float[,] heights = terrainData.GetHeights(0, 0, heightmapWidth, heightmapHeight);
 		// Separate random offsets give each octave its own noise field on every load.
-		float num2 = UnityEngine.Random.Range(1, 100000);
-		float num3 = UnityEngine.Random.Range(1, 100000);
-		float num4 = UnityEngine.Random.Range(1, 100000);
-		float num5 = UnityEngine.Random.Range(1, 100000);
+		float num2 = UnityEngine.Random.Range(1, 1000);
+		float num3 = UnityEngine.Random.Range(1, 1000);
+		float num4 = UnityEngine.Random.Range(1, 1000);
+		float num5 = UnityEngine.Random.Range(1, 1000);
 		// Noise scales from coarse to fine. A larger divisor gives wider features.
 		float num6 = UnityEngine.Random.Range(120f, 160f);
 		float num7 = UnityEngine.Random.Range(70f, 100f);

@@ -1168,7 +1168,7 @@ public class MenuController : MonoBehaviour
                 // Upward neighbours for the ring layout; mode buttons and options are the same as
                 // in time mode but lead to the ring buttons at 41 to 50 instead of 1 to 25.
                 if (currentX == 26)
-                    currentX = 41;
+                    currentX = 46;
                 else if (currentX == 27)
                     currentX = 26;
                 else if (currentX == 28)

@@ -42,7 +42,7 @@ public class PlayerChaser : MonoBehaviour
 
 		// Caps the pull: at the cap, force is 30 + 3000/20 = 180. Below it, force grows with
 		// squared distance, e.g. 2000 gives 130.
-		if(distance > 3200)
+		if(distance > 3000)
 			distance = 3000;
 
 		rigidbody.AddForce(offset * (30+(distance/20)));
