@@ -283,9 +283,9 @@ public partial class LanderMain : MonoBehaviour
 		
 		//horizontal distance to the next pad, ignoring height
 		Vector3 currentPosition = new Vector3(transform.position.x,nextPad.transform.position.y,transform.position.z);
-		float pad1Distance = Vector3.Distance(nextPad.transform.position,currentPosition);
+		float nextPadDistance = Vector3.Distance(nextPad.transform.position,currentPosition);
 		
-		if(pad1Distance < 4){
+		if(nextPadDistance < 4){
 			if(!compassRingOn){
 				compassRingObject.renderer.material = materialCompassRingOn;
 				compassRingOn = true;

@@ -711,12 +711,12 @@ public class LanderMain3 : MonoBehaviour
 	/// </summary>
 	public virtual void SetCompassRingColor()
 	{
-		Vector3 vector = new Vector3(
+		Vector3 currentPosition = new Vector3(
 			((Component)this).transform.position.x,
 			nextPad.transform.position.y,
 			((Component)this).transform.position.z);
-		float num = Vector3.Distance(nextPad.transform.position, vector);
-		if (num < 4f)
+		float nextPadDistance = Vector3.Distance(nextPad.transform.position, currentPosition);
+		if (nextPadDistance < 4f)
 		{
 			if (!compassRingOn)
 			{
@@ -856,22 +856,22 @@ public class LanderMain3 : MonoBehaviour
 	/// </summary>
 	public virtual void StartFire()
 	{
-		GameObject gameObject = (GameObject)(object)Instantiate(
+		GameObject fireObject = (GameObject)(object)Instantiate(
 			landerFire,
 			((Component)this).transform.position,
 			((Component)this).transform.rotation);
-		gameObject.transform.parent = ((Component)this).gameObject.transform;
-		Destroy(gameObject.gameObject, (float)15);
+		fireObject.transform.parent = ((Component)this).gameObject.transform;
+		Destroy(fireObject.gameObject, (float)15);
 	}
 
 	public virtual void GoBoom()
 	{
-		GameObject gameObject = (GameObject)(object)Instantiate(
+		GameObject boomObject = (GameObject)(object)Instantiate(
 			landerBoom,
 			((Component)this).transform.position,
 			((Component)this).transform.rotation);
-		gameObject.transform.parent = ((Component)this).gameObject.transform;
-		Destroy(gameObject.gameObject, (float)15);
+		boomObject.transform.parent = ((Component)this).gameObject.transform;
+		Destroy(boomObject.gameObject, (float)15);
 		((Component)this).audio.clip = sndGoBoom;
 		((Component)this).audio.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
 		((Component)this).audio.volume = UnityEngine.Random.Range(0.7f, 0.8f);
@@ -944,8 +944,6 @@ public class LanderMain3 : MonoBehaviour
 	/// </summary>
 	public virtual void ProcGenTerrain()
 	{
-		int num = 0;
-
 		Terrain terrain = GameObject.Find("Terrain").GetComponent<Terrain>();
 		TerrainData terrainData = terrain.terrainData;
 
@@ -955,52 +953,52 @@ public class LanderMain3 : MonoBehaviour
 		int detailHeight = terrainData.detailHeight;
 		float[,] heights = terrainData.GetHeights(0, 0, heightmapWidth, heightmapHeight);
 		// Separate random offsets give each octave its own noise field on every load.
-		float num2 = UnityEngine.Random.Range(1, 1000);
-		float num3 = UnityEngine.Random.Range(1, 1000);
-		float num4 = UnityEngine.Random.Range(1, 1000);
-		float num5 = UnityEngine.Random.Range(1, 1000);
+		float offset1 = UnityEngine.Random.Range(1, 1000);
+		float offset2 = UnityEngine.Random.Range(1, 1000);
+		float offset3 = UnityEngine.Random.Range(1, 1000);
+		float offset4 = UnityEngine.Random.Range(1, 1000);
 		// Noise scales from coarse to fine. A larger divisor gives wider features.
-		float num6 = UnityEngine.Random.Range(120f, 160f);
-		float num7 = UnityEngine.Random.Range(70f, 100f);
-		float num8 = UnityEngine.Random.Range(40f, 50f);
-		float num9 = UnityEngine.Random.Range(17f, 25f);
+		float scale1 = UnityEngine.Random.Range(120f, 160f);
+		float scale2 = UnityEngine.Random.Range(70f, 100f);
+		float scale3 = UnityEngine.Random.Range(40f, 50f);
+		float scale4 = UnityEngine.Random.Range(17f, 25f);
 		int i = 0;
 		while (i < heightmapHeight)
 		{
 			int j = 0;
 			while (j < heightmapWidth)
 			{
-				float num10 = Mathf.PerlinNoise(num2 + (float)j / num6, num2 + (float)i / num6) * 1.2f;
-				float num11 = Mathf.PerlinNoise(num3 + (float)j / num7, num3 + (float)i / num7);
-				float num12 = Mathf.PerlinNoise(num4 + (float)j / num8, num4 + (float)i / num8);
-				float num13 = Mathf.PerlinNoise(num5 + (float)j / num9, num5 + (float)i / num9);
+				float octave1 = Mathf.PerlinNoise(offset1 + (float)j / scale1, offset1 + (float)i / scale1) * 1.2f;
+				float octave2 = Mathf.PerlinNoise(offset2 + (float)j / scale2, offset2 + (float)i / scale2);
+				float octave3 = Mathf.PerlinNoise(offset3 + (float)j / scale3, offset3 + (float)i / scale3);
+				float octave4 = Mathf.PerlinNoise(offset4 + (float)j / scale4, offset4 + (float)i / scale4);
 				// Low values of the finest octave are cut to a quarter, which flattens low spots
 				// instead of leaving even ripples.
-				if (num13 < 0.3f)
+				if (octave4 < 0.3f)
 				{
-					num13 /= 4f;
+					octave4 /= 4f;
 				}
 				// Octave weights: base ×1.2 (0..1.2), then ±0.25, ±0.125 and ±0.0625, all centred
 				// on zero. The sum is then forced into 0.001..0.999, the range heightmaps accept.
-				num11 = (num11 - 0.5f) * 0.5f;
-				num12 = (num12 - 0.5f) * 0.25f;
-				num13 = (num13 - 0.5f) * 0.125f;
-				float num14 = num10 + num11 + num12 + num13;
-				if (num14 > 1f)
+				octave2 = (octave2 - 0.5f) * 0.5f;
+				octave3 = (octave3 - 0.5f) * 0.25f;
+				octave4 = (octave4 - 0.5f) * 0.125f;
+				float height = octave1 + octave2 + octave3 + octave4;
+				if (height > 1f)
 				{
-					num14 = 0.999f;
+					height = 0.999f;
 				}
-				if (num14 < 0f)
+				if (height < 0f)
 				{
-					num14 = 0.001f;
+					height = 0.001f;
 				}
-				heights[j, i] = num14;
+				heights[j, i] = height;
 				j++;
 			}
 			i++;
 		}
 		terrainData.SetHeights(0, 0, heights);
-		float[,,] array = (float[,,])System.Array.CreateInstance(
+		float[,,] alphamaps = (float[,,])System.Array.CreateInstance(
 			typeof(float),
 			new int[3]
 			{
@@ -1013,41 +1011,41 @@ public class LanderMain3 : MonoBehaviour
 		for (; i < terrainData.alphamapHeight; i++)
 		{
 			int j;
-			float num15;
-			float num16;
+			float columnFraction;
+			float rowFraction;
 			for (j = 0; j < terrainData.alphamapWidth; j++)
 			{
 				// Normalised 0..1 coordinates. GetInterpolatedHeight and GetSteepness are given
 				// them as (row, column).
-				num15 = (float)j / (float)(terrainData.alphamapWidth - 1);
-				num16 = (float)i / (float)(terrainData.alphamapHeight - 1);
+				columnFraction = (float)j / (float)(terrainData.alphamapWidth - 1);
+				rowFraction = (float)i / (float)(terrainData.alphamapHeight - 1);
 				// Height as a 0..1 fraction of the terrain's maximum height. Steepness is divided
 				// by 90 degrees into 0..1.
-				float num17 = terrainData.GetInterpolatedHeight(num16, num15) / heightmapScale.y;
-				float num18 = terrainData.GetSteepness(num16, num15) / 90f;
-				float[] array2 = new float[4];
+				float heightFraction = terrainData.GetInterpolatedHeight(rowFraction, columnFraction) / heightmapScale.y;
+				float steepness = terrainData.GetSteepness(rowFraction, columnFraction) / 90f;
+				float[] weights = new float[4];
 				// Weights for the four textures: the first grows as height falls, the second
 				// favours flat low ground (clamped 0..5), the third favours steep slopes, and the
 				// fourth favours high ground. The first is at least 0.2, so the sum is never zero.
-				array2[0] = 0.2f + (1f - num17) * 2f;
-				array2[1] = Mathf.Clamp((1f - num18 * num18) * 3f - num17 * 5f, 0f, 5f);
-				array2[2] = num18 * num18 * 12f;
-				array2[3] = num17 * num17 * 3f;
-				float num19 = 0f;
+				weights[0] = 0.2f + (1f - heightFraction) * 2f;
+				weights[1] = Mathf.Clamp((1f - steepness * steepness) * 3f - heightFraction * 5f, 0f, 5f);
+				weights[2] = steepness * steepness * 12f;
+				weights[3] = heightFraction * heightFraction * 3f;
+				float weightSum = 0f;
 				for (int k = 0; k < 4; k++)
 				{
-					num19 += array2[k];
+					weightSum += weights[k];
 				}
 				for (int k = 0; k < 4; k++)
 				{
 					// Normalising makes the four weights at each texel sum to 1, as alphamaps
 					// expect.
-					array2[k] = array2[k] / num19;
-					array[j, i, k] = array2[k];
+					weights[k] = weights[k] / weightSum;
+					alphamaps[j, i, k] = weights[k];
 				}
 			}
 		}
-		terrainData.SetAlphamaps(0, 0, array);
+		terrainData.SetAlphamaps(0, 0, alphamaps);
 		int[,] detailLayer = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 0);
 		int[,] detailLayer2 = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 1);
 		int[,] detailLayer3 = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 2);
@@ -1057,36 +1055,36 @@ public class LanderMain3 : MonoBehaviour
 			int j = 0;
 			while (j < terrainData.detailWidth)
 			{
-				float num15 = (float)j / (float)(terrainData.detailWidth - 1);
-				float num16 = (float)i / (float)(terrainData.detailHeight - 1);
-				// Every detail cell starts at num, which is 0, before any grass is placed.
-				detailLayer[j, i] = (int)(float)num;
-				detailLayer2[j, i] = (int)(float)num;
-				detailLayer3[j, i] = (int)(float)num;
+				float columnFraction = (float)j / (float)(terrainData.detailWidth - 1);
+				float rowFraction = (float)i / (float)(terrainData.detailHeight - 1);
+				// Every detail cell starts at 0 before any grass is placed.
+				detailLayer[j, i] = 0;
+				detailLayer2[j, i] = 0;
+				detailLayer3[j, i] = 0;
 				// Grass only grows on slopes under 30 degrees. Noise values 0..16 below 5 are
 				// zeroed, then divided by 2.5, so the density is 0..6 per cell.
-				if ((float)terrainData.GetSteepness(num16, num15) < 30f)
+				if ((float)terrainData.GetSteepness(rowFraction, columnFraction) < 30f)
 				{
-					float num26 = Mathf.PerlinNoise(num3 + (float)i / (num6 * 2f), num3 + (float)j / (num6 * 2f)) * 16f;
-					if (num26 < 5f)
+					float grassDensity = Mathf.PerlinNoise(offset2 + (float)i / (scale1 * 2f), offset2 + (float)j / (scale1 * 2f)) * 16f;
+					if (grassDensity < 5f)
 					{
-						num26 = 0f;
+						grassDensity = 0f;
 					}
-					num26 /= 2.5f;
+					grassDensity /= 2.5f;
 					// A random roll picks which detail layer gets grass: under 7 the first layer,
 					// 7..9 the second, above 9 the third.
-					float num27 = UnityEngine.Random.Range(0f, 10f);
-					if (num27 < 7f)
+					float layerRoll = UnityEngine.Random.Range(0f, 10f);
+					if (layerRoll < 7f)
 					{
-						detailLayer[j, i] = (int)num26;
+						detailLayer[j, i] = (int)grassDensity;
 					}
-					if (num27 >= 7f && num27 < 9f)
+					if (layerRoll >= 7f && layerRoll < 9f)
 					{
-						detailLayer2[j, i] = (int)num26;
+						detailLayer2[j, i] = (int)grassDensity;
 					}
-					if (num27 > 9f)
+					if (layerRoll > 9f)
 					{
-						detailLayer3[j, i] = (int)num26;
+						detailLayer3[j, i] = (int)grassDensity;
 					}
 				}
 				j++;
@@ -1096,43 +1094,43 @@ public class LanderMain3 : MonoBehaviour
 		terrainData.SetDetailLayer(0, 0, 0, detailLayer);
 		terrainData.SetDetailLayer(0, 0, 1, detailLayer2);
 		terrainData.SetDetailLayer(0, 0, 2, detailLayer3);
-		GameObject[] array3 = new GameObject[5] { pad1, pad2, pad3, padFinal,
+		GameObject[] pads = new GameObject[5] { pad1, pad2, pad3, padFinal,
 			GameObject.Find("Pad - Home") };
-		int num28 = 0;
-		while (num28 < array3.Length)
+		int padIndex = 0;
+		while (padIndex < pads.Length)
 		{
 			// Pads are placed within 800 of the centre (1000, 1000). This maps to 0.1..0.9 of the
 			// 2000-unit-wide grid, so the ±4 cell patch stays inside the arrays.
-			Vector2 vector = new Vector2(1000f, 1000f) + UnityEngine.Random.insideUnitCircle * 800f;
-			int num29 = (int)(vector.y / 2000f * (float)heightmapHeight);
-			int num30 = (int)(vector.x / 2000f * (float)heightmapWidth);
-			int num31 = (int)(vector.y / 2000f * (float)detailHeight);
-			int num32 = (int)(vector.x / 2000f * (float)detailWidth);
+			Vector2 padPosition = new Vector2(1000f, 1000f) + UnityEngine.Random.insideUnitCircle * 800f;
+			int heightRow = (int)(padPosition.y / 2000f * (float)heightmapHeight);
+			int heightColumn = (int)(padPosition.x / 2000f * (float)heightmapWidth);
+			int detailRow = (int)(padPosition.y / 2000f * (float)detailHeight);
+			int detailColumn = (int)(padPosition.x / 2000f * (float)detailWidth);
 			// Pad clearing: detail is wiped in a 9×9 patch. The inner 7×7 is set to the centre
 			// height, and the outer ring is averaged with it to soften the edge.
-			float num33 = heights[num29, num30];
+			float padHeight = heights[heightRow, heightColumn];
 			for (i = -4; i < 5; i++)
 			{
 				for (int j = -4; j < 5; j++)
 				{
-					detailLayer[num31 + i, num32 + j] = (int)(float)num;
-					detailLayer2[num31 + i, num32 + j] = (int)(float)num;
-					detailLayer3[num31 + i, num32 + j] = (int)(float)num;
+					detailLayer[detailRow + i, detailColumn + j] = 0;
+					detailLayer2[detailRow + i, detailColumn + j] = 0;
+					detailLayer3[detailRow + i, detailColumn + j] = 0;
 					if (i == -4 || i == 4 || j == -4 || j == 4)
 					{
-						heights[num29 + i, num30 + j] = (heights[num29 + i, num30 + j] + num33) / 2f;
+						heights[heightRow + i, heightColumn + j] = (heights[heightRow + i, heightColumn + j] + padHeight) / 2f;
 					}
 					else
 					{
-						heights[num29 + i, num30 + j] = num33;
+						heights[heightRow + i, heightColumn + j] = padHeight;
 					}
 				}
 			}
 			// The pad's world height is the flattened centre height times the terrain's height
 			// scale.
-			array3[num28].transform.position = new Vector3(vector.x, heights[num29, num30] * heightmapScale.y,
-				vector.y);
-			num28++;
+			pads[padIndex].transform.position = new Vector3(padPosition.x, heights[heightRow, heightColumn] * heightmapScale.y,
+				padPosition.y);
+			padIndex++;
 		}
 		// Heights and details are written again because the clearings changed them after the first
 		// writes.
@@ -1140,7 +1138,7 @@ public class LanderMain3 : MonoBehaviour
 		terrainData.SetDetailLayer(0, 0, 0, detailLayer);
 		terrainData.SetDetailLayer(0, 0, 1, detailLayer2);
 		terrainData.SetDetailLayer(0, 0, 2, detailLayer3);
-		GameObject[] array4 = new GameObject[4]
+		GameObject[] trees = new GameObject[4]
 		{
 			(GameObject)(object)Resources.Load("Lace Acacia Tree - group 3", typeof(GameObject)),
 			(GameObject)(object)Resources.Load("Lace Acacia Tree - group 5", typeof(GameObject)),
@@ -1152,34 +1150,34 @@ public class LanderMain3 : MonoBehaviour
 		// draw from 13..20. The same applies to the trees per group and the rock count.
 		while (i < UnityEngine.Random.Range(13, 21))
 		{
-			Vector2 vector2 = UnityEngine.Random.insideUnitCircle * 700f;
-			int num34 = 0;
-			while (num34 < UnityEngine.Random.Range(1, 8))
+			Vector2 groupCentre = UnityEngine.Random.insideUnitCircle * 700f;
+			int treeCount = 0;
+			while (treeCount < UnityEngine.Random.Range(1, 8))
 			{
 				// The sample starts at height 300 only to supply x and z. SampleHeight then sets y
 				// on the ground.
-				Vector3 vector3 = new Vector3(
-					1000f + vector2.x + UnityEngine.Random.Range(-65f, 65f),
+				Vector3 treePoint = new Vector3(
+					1000f + groupCentre.x + UnityEngine.Random.Range(-65f, 65f),
 					300f,
-					1000f + vector2.y + UnityEngine.Random.Range(-65f, 65f));
-				GameObject obj = (GameObject)(object)Instantiate(
-					array4[
-						UnityEngine.Random.Range(0, array4.Length)],
-					new Vector3(vector3.x, terrain.SampleHeight(vector3), vector3.z),
+					1000f + groupCentre.y + UnityEngine.Random.Range(-65f, 65f));
+				GameObject tree = (GameObject)(object)Instantiate(
+					trees[
+						UnityEngine.Random.Range(0, trees.Length)],
+					new Vector3(treePoint.x, terrain.SampleHeight(treePoint), treePoint.z),
 					Quaternion.identity);
-				obj.transform.localScale = new Vector3(
+				tree.transform.localScale = new Vector3(
 					UnityEngine.Random.Range(2.5f, 3.2f),
 					UnityEngine.Random.Range(2.5f, 3.2f),
 					UnityEngine.Random.Range(2.5f, 3.2f));
-				obj.transform.localEulerAngles = new Vector3(
+				tree.transform.localEulerAngles = new Vector3(
 					UnityEngine.Random.Range(-8f, 5f),
 					(float)UnityEngine.Random.Range(-179, 179),
 					UnityEngine.Random.Range(-8f, 5f));
-				num34++;
+				treeCount++;
 			}
 			i++;
 		}
-		GameObject[] array5 = new GameObject[3]
+		GameObject[] rocks = new GameObject[3]
 		{
 			(GameObject)(object)Resources.Load("JagNut-Terrain", typeof(GameObject)),
 			(GameObject)(object)Resources.Load("TriHorn-Terrain", typeof(GameObject)),
@@ -1188,17 +1186,17 @@ public class LanderMain3 : MonoBehaviour
 		i = 0;
 		while (i < UnityEngine.Random.Range(5, 8))
 		{
-			Vector2 vector4 = UnityEngine.Random.insideUnitCircle * 700f;
-			Vector3 vector5 = new Vector3(
-				1000f + vector4.x + UnityEngine.Random.Range(-65f, 65f),
+			Vector2 rockCentre = UnityEngine.Random.insideUnitCircle * 700f;
+			Vector3 rockPoint = new Vector3(
+				1000f + rockCentre.x + UnityEngine.Random.Range(-65f, 65f),
 				300f,
-				1000f + vector4.y + UnityEngine.Random.Range(-65f, 65f));
-			GameObject obj2 = (GameObject)(object)Instantiate(
-				array5[
-					UnityEngine.Random.Range(0, array5.Length)],
-				new Vector3(vector5.x, terrain.SampleHeight(vector5), vector5.z),
+				1000f + rockCentre.y + UnityEngine.Random.Range(-65f, 65f));
+			GameObject rock = (GameObject)(object)Instantiate(
+				rocks[
+					UnityEngine.Random.Range(0, rocks.Length)],
+				new Vector3(rockPoint.x, terrain.SampleHeight(rockPoint), rockPoint.z),
 				Quaternion.identity);
-			obj2.transform.localEulerAngles = new Vector3(
+			rock.transform.localEulerAngles = new Vector3(
 				UnityEngine.Random.Range(-8f, 5f),
 				(float)UnityEngine.Random.Range(-179, 179),
 				UnityEngine.Random.Range(-8f, 5f));

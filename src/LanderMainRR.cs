@@ -374,9 +374,9 @@ public class LanderMainRR : MonoBehaviour
 	
 	public virtual void GoBoom()
 	{
-		GameObject zzz = (GameObject) Instantiate(landerBoom, transform.position, transform.rotation);
-		zzz.transform.parent = gameObject.transform;
-		Destroy(zzz.gameObject, 15);
+		GameObject boomObject = (GameObject) Instantiate(landerBoom, transform.position, transform.rotation);
+		boomObject.transform.parent = gameObject.transform;
+		Destroy(boomObject.gameObject, 15);
 		audio.clip = sndGoBoom;
 		audio.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
 		audio.volume = UnityEngine.Random.Range(0.7f, 0.8f);
