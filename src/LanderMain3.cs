@@ -345,16 +345,16 @@ public class LanderMain3 : MonoBehaviour
 		tankFR = GameObject.Find("Lander v3 - Tank FR");
 		thrusterForward = GameObject.Find("Lander v3 - Thruster forward");
 		thrusterBackward = GameObject.Find("Lander v3 - Thruster backward");
-		particlesBL = (ParticleEmitter)(object)GameObject.Find("ThrustParticles BL").GetComponent(typeof(ParticleEmitter));
-		particlesBR = (ParticleEmitter)(object)GameObject.Find("ThrustParticles BR").GetComponent(typeof(ParticleEmitter));
-		particlesFL = (ParticleEmitter)(object)GameObject.Find("ThrustParticles FL").GetComponent(typeof(ParticleEmitter));
-		particlesFR = (ParticleEmitter)(object)GameObject.Find("ThrustParticles FR").GetComponent(typeof(ParticleEmitter));
-		particlesRotateLeft = (ParticleEmitter)(object)GameObject.Find("ThrustParticles RotateR").GetComponent(typeof(ParticleEmitter));
-		particlesRotateRight = (ParticleEmitter)(object)GameObject.Find("ThrustParticles RotateL").GetComponent(typeof(ParticleEmitter));
-		hudTime = (UILabel)(object)GameObject.Find("TimeValue").GetComponent(typeof(UILabel));
-		hudBest = (UILabel)(object)GameObject.Find("BestValue").GetComponent(typeof(UILabel));
-		hudBestFuel = (UILabel)(object)GameObject.Find("BestFuelValue").GetComponent(typeof(UILabel));
-		hudFuel = (UILabel)(object)GameObject.Find("FuelValue").GetComponent(typeof(UILabel));
+		particlesBL = (ParticleEmitter)GameObject.Find("ThrustParticles BL").GetComponent(typeof(ParticleEmitter));
+		particlesBR = (ParticleEmitter)GameObject.Find("ThrustParticles BR").GetComponent(typeof(ParticleEmitter));
+		particlesFL = (ParticleEmitter)GameObject.Find("ThrustParticles FL").GetComponent(typeof(ParticleEmitter));
+		particlesFR = (ParticleEmitter)GameObject.Find("ThrustParticles FR").GetComponent(typeof(ParticleEmitter));
+		particlesRotateLeft = (ParticleEmitter)GameObject.Find("ThrustParticles RotateR").GetComponent(typeof(ParticleEmitter));
+		particlesRotateRight = (ParticleEmitter)GameObject.Find("ThrustParticles RotateL").GetComponent(typeof(ParticleEmitter));
+		hudTime = (UILabel)GameObject.Find("TimeValue").GetComponent(typeof(UILabel));
+		hudBest = (UILabel)GameObject.Find("BestValue").GetComponent(typeof(UILabel));
+		hudBestFuel = (UILabel)GameObject.Find("BestFuelValue").GetComponent(typeof(UILabel));
+		hudFuel = (UILabel)GameObject.Find("FuelValue").GetComponent(typeof(UILabel));
 		pad1 = GameObject.Find("Pad - Pad 1");
 		pad2 = GameObject.Find("Pad - Pad 2");
 		pad3 = GameObject.Find("Pad - Pad 3");
@@ -467,7 +467,7 @@ public class LanderMain3 : MonoBehaviour
 		hudBest.text = bestTime.ToString("#");
 		hudBestFuel.text = bestFuel.ToString("#.0");
 		// Best values are shown only for the first 2 seconds of the level.
-		Invoke("TurnOffBestHUD", (float)2);
+		Invoke("TurnOffBestHUD", 2);
 		oculusCursor.SetActive(false);
 		// Slot 0 is left empty. Menu navigation uses indices 1..6, and currentX starts on the
 		// main-menu button.
@@ -490,9 +490,9 @@ public class LanderMain3 : MonoBehaviour
 	public virtual void OculusOn()
 	{
 		vrController.active = true;
-		((Camera)(object)camMainObject.GetComponent(typeof(Camera))).enabled = false;
-		CameraFollower.cameraTargetOffset = new Vector3((float)0, 2.03f, (float)0);
-		CameraFollower.cameraOffset = new Vector3((float)0, 2.03f, (float)0);
+		((Camera)camMainObject.GetComponent(typeof(Camera))).enabled = false;
+		CameraFollower.cameraTargetOffset = new Vector3(0, 2.03f, 0);
+		CameraFollower.cameraOffset = new Vector3(0, 2.03f, 0);
 		CameraFollower.cameraDistance = 3.6f;
 		PlayerPrefs.SetInt("oculusMode", 1);
 		Screen.lockCursor = true;
@@ -502,9 +502,9 @@ public class LanderMain3 : MonoBehaviour
 	public virtual void OculusOff()
 	{
 		vrController.active = false;
-		((Camera)(object)camMainObject.GetComponent(typeof(Camera))).enabled = true;
-		CameraFollower.cameraTargetOffset = new Vector3((float)0, 2.03f, (float)0);
-		CameraFollower.cameraOffset = new Vector3((float)0, 3.5f, (float)0);
+		((Camera)camMainObject.GetComponent(typeof(Camera))).enabled = true;
+		CameraFollower.cameraTargetOffset = new Vector3(0, 2.03f, 0);
+		CameraFollower.cameraOffset = new Vector3(0, 3.5f, 0);
 		CameraFollower.cameraDistance = 5.05f;
 		PlayerPrefs.SetInt("oculusMode", 0);
 		Screen.lockCursor = false;
@@ -687,20 +687,20 @@ public class LanderMain3 : MonoBehaviour
 			theOracle.currentLevelID = 1;
 		}
 		// Menu buttons are destroyed so they can't be picked during the 1.5 s transition.
-		UnityEngine.Object.Destroy(menuMain);
-		UnityEngine.Object.Destroy(menuRestart);
-		UnityEngine.Object.Destroy(musicPlayObject);
-		UnityEngine.Object.Destroy(musicPauseObject);
-		UnityEngine.Object.Destroy(musicNextObject);
-		UnityEngine.Object.Destroy(musicLabelObject);
+		Destroy(menuMain);
+		Destroy(menuRestart);
+		Destroy(musicPlayObject);
+		Destroy(musicPauseObject);
+		Destroy(musicNextObject);
+		Destroy(musicLabelObject);
 		// Time is restored first. WaitForSeconds follows timeScale, so at the slow 0.05 scale the
 		// 1.5 s wait would last about 30 real seconds.
 		UnPauseTime();
 		targetTransporting.SetActive(true);
 		// The camera follows the transport target during the wait before the next scene loads.
-		CameraFollower camTemp = (CameraFollower)(object)camMainObject.GetComponent("CameraFollower");
+		CameraFollower camTemp = (CameraFollower)camMainObject.GetComponent("CameraFollower");
 		camTemp.target = targetTransporting.transform;
-		yield return (object)new WaitForSeconds(1.5f);
+		yield return new WaitForSeconds(1.5f);
 		Application.LoadLevel(theOracle.currentLevelID);
 	}
 
@@ -712,9 +712,9 @@ public class LanderMain3 : MonoBehaviour
 	public virtual void SetCompassRingColor()
 	{
 		Vector3 currentPosition = new Vector3(
-			((Component)this).transform.position.x,
+			transform.position.x,
 			nextPad.transform.position.y,
-			((Component)this).transform.position.z);
+			transform.position.z);
 		float nextPadDistance = Vector3.Distance(nextPad.transform.position, currentPosition);
 		if (nextPadDistance < 4f)
 		{
@@ -738,25 +738,18 @@ public class LanderMain3 : MonoBehaviour
 	/// </summary>
 	public virtual void ActivateMenuObject(GameObject whichObject)
 	{
-		if ((bool)activeMenuObject)
+		if (activeMenuObject)
 		{
-			Renderer renderer = activeMenuObject.renderer;
-			// lastMaterial is typed object, so it is coerced to Material before assigning.
-			object obj = lastMaterial;
-			if (!(obj is Material))
-			{
-				obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(Material));
-			}
-			renderer.material = (Material)obj;
+			activeMenuObject.renderer.material = (Material)lastMaterial;
 			activeMenuObject.transform.position = activeMenuObject.transform.position -
 			                                      activeMenuObject.transform.up * 0.3f;
 		}
 		lastMaterial = whichObject.renderer.material;
 		whichObject.renderer.material = materialMenuOn;
-		((Component)this).audio.clip = sndTap;
-		((Component)this).audio.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
-		((Component)this).audio.volume = UnityEngine.Random.Range(0.7f, 0.8f);
-		((Component)this).audio.Play();
+		audio.clip = sndTap;
+		audio.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
+		audio.volume = UnityEngine.Random.Range(0.7f, 0.8f);
+		audio.Play();
 		activeMenuObject = whichObject;
 		activeMenuObject.transform.position = activeMenuObject.transform.position +
 		                                      activeMenuObject.transform.up * 0.3f;
@@ -796,14 +789,14 @@ public class LanderMain3 : MonoBehaviour
 		float volume,
 		float delay)
 	{
-		yield return (object)new WaitForSeconds(delay);
+		yield return new WaitForSeconds(delay);
 		GameObject go = new GameObject("One shot audio");
 		go.transform.position = position;
-		AudioSource source = (AudioSource)(object)go.AddComponent(typeof(AudioSource));
+		AudioSource source = (AudioSource)go.AddComponent(typeof(AudioSource));
 		source.clip = clip;
 		source.volume = volume;
 		source.Play();
-		UnityEngine.Object.Destroy(go, clip.length);
+		Destroy(go, clip.length);
 	}
 
 	/// <summary>
@@ -856,29 +849,29 @@ public class LanderMain3 : MonoBehaviour
 	/// </summary>
 	public virtual void StartFire()
 	{
-		GameObject fireObject = (GameObject)(object)Instantiate(
+		GameObject fireObject = (GameObject)Instantiate(
 			landerFire,
-			((Component)this).transform.position,
-			((Component)this).transform.rotation);
-		fireObject.transform.parent = ((Component)this).gameObject.transform;
-		Destroy(fireObject.gameObject, (float)15);
+			transform.position,
+			transform.rotation);
+		fireObject.transform.parent = gameObject.transform;
+		Destroy(fireObject.gameObject, 15);
 	}
 
 	public virtual void GoBoom()
 	{
-		GameObject boomObject = (GameObject)(object)Instantiate(
+		GameObject boomObject = (GameObject)Instantiate(
 			landerBoom,
-			((Component)this).transform.position,
-			((Component)this).transform.rotation);
-		boomObject.transform.parent = ((Component)this).gameObject.transform;
-		Destroy(boomObject.gameObject, (float)15);
-		((Component)this).audio.clip = sndGoBoom;
-		((Component)this).audio.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
-		((Component)this).audio.volume = UnityEngine.Random.Range(0.7f, 0.8f);
-		((Component)this).audio.Play();
-		((Component)this).rigidbody.AddForceAtPosition(
-			UnityEngine.Random.Range(600f, 3000f) * ((Component)this).transform.up,
-			((Component)this).transform.position + new Vector3(
+			transform.position,
+			transform.rotation);
+		boomObject.transform.parent = gameObject.transform;
+		Destroy(boomObject.gameObject, 15);
+		audio.clip = sndGoBoom;
+		audio.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
+		audio.volume = UnityEngine.Random.Range(0.7f, 0.8f);
+		audio.Play();
+		rigidbody.AddForceAtPosition(
+			UnityEngine.Random.Range(600f, 3000f) * transform.up,
+			transform.position + new Vector3(
 				UnityEngine.Random.Range(-0.3f, 0.3f),
 				UnityEngine.Random.Range(-0.3f, -0.1f),
 				UnityEngine.Random.Range(-0.3f, 0.3f)));
@@ -968,10 +961,10 @@ public class LanderMain3 : MonoBehaviour
 			int j = 0;
 			while (j < heightmapWidth)
 			{
-				float octave1 = Mathf.PerlinNoise(offset1 + (float)j / scale1, offset1 + (float)i / scale1) * 1.2f;
-				float octave2 = Mathf.PerlinNoise(offset2 + (float)j / scale2, offset2 + (float)i / scale2);
-				float octave3 = Mathf.PerlinNoise(offset3 + (float)j / scale3, offset3 + (float)i / scale3);
-				float octave4 = Mathf.PerlinNoise(offset4 + (float)j / scale4, offset4 + (float)i / scale4);
+				float octave1 = Mathf.PerlinNoise(offset1 + j / scale1, offset1 + i / scale1) * 1.2f;
+				float octave2 = Mathf.PerlinNoise(offset2 + j / scale2, offset2 + i / scale2);
+				float octave3 = Mathf.PerlinNoise(offset3 + j / scale3, offset3 + i / scale3);
+				float octave4 = Mathf.PerlinNoise(offset4 + j / scale4, offset4 + i / scale4);
 				// Low values of the finest octave are cut to a quarter, which flattens low spots
 				// instead of leaving even ripples.
 				if (octave4 < 0.3f)
@@ -998,14 +991,7 @@ public class LanderMain3 : MonoBehaviour
 			i++;
 		}
 		terrainData.SetHeights(0, 0, heights);
-		float[,,] alphamaps = (float[,,])System.Array.CreateInstance(
-			typeof(float),
-			new int[3]
-			{
-				terrainData.alphamapWidth,
-				terrainData.alphamapHeight,
-				4
-			});
+		float[,,] alphamaps = new float[terrainData.alphamapWidth, terrainData.alphamapHeight, 4];
 		Vector3 heightmapScale = terrainData.heightmapScale;
 		i = 0;
 		for (; i < terrainData.alphamapHeight; i++)
@@ -1017,8 +1003,8 @@ public class LanderMain3 : MonoBehaviour
 			{
 				// Normalised 0..1 coordinates. GetInterpolatedHeight and GetSteepness are given
 				// them as (row, column).
-				columnFraction = (float)j / (float)(terrainData.alphamapWidth - 1);
-				rowFraction = (float)i / (float)(terrainData.alphamapHeight - 1);
+				columnFraction = (float)j / (terrainData.alphamapWidth - 1);
+				rowFraction = (float)i / (terrainData.alphamapHeight - 1);
 				// Height as a 0..1 fraction of the terrain's maximum height. Steepness is divided
 				// by 90 degrees into 0..1.
 				float heightFraction = terrainData.GetInterpolatedHeight(rowFraction, columnFraction) / heightmapScale.y;
@@ -1055,17 +1041,17 @@ public class LanderMain3 : MonoBehaviour
 			int j = 0;
 			while (j < terrainData.detailWidth)
 			{
-				float columnFraction = (float)j / (float)(terrainData.detailWidth - 1);
-				float rowFraction = (float)i / (float)(terrainData.detailHeight - 1);
+				float columnFraction = (float)j / (terrainData.detailWidth - 1);
+				float rowFraction = (float)i / (terrainData.detailHeight - 1);
 				// Every detail cell starts at 0 before any grass is placed.
 				detailLayer[j, i] = 0;
 				detailLayer2[j, i] = 0;
 				detailLayer3[j, i] = 0;
 				// Grass only grows on slopes under 30 degrees. Noise values 0..16 below 5 are
 				// zeroed, then divided by 2.5, so the density is 0..6 per cell.
-				if ((float)terrainData.GetSteepness(rowFraction, columnFraction) < 30f)
+				if (terrainData.GetSteepness(rowFraction, columnFraction) < 30f)
 				{
-					float grassDensity = Mathf.PerlinNoise(offset2 + (float)i / (scale1 * 2f), offset2 + (float)j / (scale1 * 2f)) * 16f;
+					float grassDensity = Mathf.PerlinNoise(offset2 + i / (scale1 * 2f), offset2 + j / (scale1 * 2f)) * 16f;
 					if (grassDensity < 5f)
 					{
 						grassDensity = 0f;
@@ -1102,10 +1088,10 @@ public class LanderMain3 : MonoBehaviour
 			// Pads are placed within 800 of the centre (1000, 1000). This maps to 0.1..0.9 of the
 			// 2000-unit-wide grid, so the ±4 cell patch stays inside the arrays.
 			Vector2 padPosition = new Vector2(1000f, 1000f) + UnityEngine.Random.insideUnitCircle * 800f;
-			int heightRow = (int)(padPosition.y / 2000f * (float)heightmapHeight);
-			int heightColumn = (int)(padPosition.x / 2000f * (float)heightmapWidth);
-			int detailRow = (int)(padPosition.y / 2000f * (float)detailHeight);
-			int detailColumn = (int)(padPosition.x / 2000f * (float)detailWidth);
+			int heightRow = (int)(padPosition.y / 2000f * heightmapHeight);
+			int heightColumn = (int)(padPosition.x / 2000f * heightmapWidth);
+			int detailRow = (int)(padPosition.y / 2000f * detailHeight);
+			int detailColumn = (int)(padPosition.x / 2000f * detailWidth);
 			// Pad clearing: detail is wiped in a 9×9 patch. The inner 7×7 is set to the centre
 			// height, and the outer ring is averaged with it to soften the edge.
 			float padHeight = heights[heightRow, heightColumn];
@@ -1140,10 +1126,10 @@ public class LanderMain3 : MonoBehaviour
 		terrainData.SetDetailLayer(0, 0, 2, detailLayer3);
 		GameObject[] trees = new GameObject[4]
 		{
-			(GameObject)(object)Resources.Load("Lace Acacia Tree - group 3", typeof(GameObject)),
-			(GameObject)(object)Resources.Load("Lace Acacia Tree - group 5", typeof(GameObject)),
-			(GameObject)(object)Resources.Load("Lace Acacia Tree - single bent", typeof(GameObject)),
-			(GameObject)(object)Resources.Load("Lace Acacia Tree - single tall", typeof(GameObject))
+			(GameObject)Resources.Load("Lace Acacia Tree - group 3", typeof(GameObject)),
+			(GameObject)Resources.Load("Lace Acacia Tree - group 5", typeof(GameObject)),
+			(GameObject)Resources.Load("Lace Acacia Tree - single bent", typeof(GameObject)),
+			(GameObject)Resources.Load("Lace Acacia Tree - single tall", typeof(GameObject))
 		};
 		i = 0;
 		// The limit is re-rolled on every check, so the number of groups is not a single fixed
@@ -1160,7 +1146,7 @@ public class LanderMain3 : MonoBehaviour
 					1000f + groupCentre.x + UnityEngine.Random.Range(-65f, 65f),
 					300f,
 					1000f + groupCentre.y + UnityEngine.Random.Range(-65f, 65f));
-				GameObject tree = (GameObject)(object)Instantiate(
+				GameObject tree = (GameObject)Instantiate(
 					trees[
 						UnityEngine.Random.Range(0, trees.Length)],
 					new Vector3(treePoint.x, terrain.SampleHeight(treePoint), treePoint.z),
@@ -1171,7 +1157,7 @@ public class LanderMain3 : MonoBehaviour
 					UnityEngine.Random.Range(2.5f, 3.2f));
 				tree.transform.localEulerAngles = new Vector3(
 					UnityEngine.Random.Range(-8f, 5f),
-					(float)UnityEngine.Random.Range(-179, 179),
+					UnityEngine.Random.Range(-179, 179),
 					UnityEngine.Random.Range(-8f, 5f));
 				treeCount++;
 			}
@@ -1179,9 +1165,9 @@ public class LanderMain3 : MonoBehaviour
 		}
 		GameObject[] rocks = new GameObject[3]
 		{
-			(GameObject)(object)Resources.Load("JagNut-Terrain", typeof(GameObject)),
-			(GameObject)(object)Resources.Load("TriHorn-Terrain", typeof(GameObject)),
-			(GameObject)(object)Resources.Load("SpikedClam-Terrain", typeof(GameObject))
+			(GameObject)Resources.Load("JagNut-Terrain", typeof(GameObject)),
+			(GameObject)Resources.Load("TriHorn-Terrain", typeof(GameObject)),
+			(GameObject)Resources.Load("SpikedClam-Terrain", typeof(GameObject))
 		};
 		i = 0;
 		while (i < UnityEngine.Random.Range(5, 8))
@@ -1191,14 +1177,14 @@ public class LanderMain3 : MonoBehaviour
 				1000f + rockCentre.x + UnityEngine.Random.Range(-65f, 65f),
 				300f,
 				1000f + rockCentre.y + UnityEngine.Random.Range(-65f, 65f));
-			GameObject rock = (GameObject)(object)Instantiate(
+			GameObject rock = (GameObject)Instantiate(
 				rocks[
 					UnityEngine.Random.Range(0, rocks.Length)],
 				new Vector3(rockPoint.x, terrain.SampleHeight(rockPoint), rockPoint.z),
 				Quaternion.identity);
 			rock.transform.localEulerAngles = new Vector3(
 				UnityEngine.Random.Range(-8f, 5f),
-				(float)UnityEngine.Random.Range(-179, 179),
+				UnityEngine.Random.Range(-179, 179),
 				UnityEngine.Random.Range(-8f, 5f));
 			i++;
 		}

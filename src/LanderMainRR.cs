@@ -266,7 +266,7 @@ public class LanderMainRR : MonoBehaviour
 	/// </summary>
 	public virtual void ActivateMenuObject(GameObject whichObject)
 	{
-		if ((bool)activeMenuObject)
+		if (activeMenuObject)
 		{
 			activeMenuObject.renderer.material = (Material) lastMaterial;
 			activeMenuObject.transform.position = activeMenuObject.transform.position - (activeMenuObject.transform.up * 0.3f);
@@ -417,7 +417,7 @@ public class LanderMainRR : MonoBehaviour
 	{
 		// Only a collider whose parent is the current ring counts, so rings must be passed in
 		// order. A collider with no parent would throw here.
-		if (((Transform) other.transform.parent).gameObject == rings[currentRing])
+		if (other.transform.parent.gameObject == rings[currentRing])
 		{
 			IncrementRing();
 		}
