@@ -1190,8 +1190,4 @@ public class LanderMain3 : MonoBehaviour
 		}
 		terrainDone = true;
 	}
-
-	public virtual void Main()
-	{
-	}
 }
